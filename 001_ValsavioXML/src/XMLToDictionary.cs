@@ -56,7 +56,7 @@ namespace Valsavio.XML
                     }
                     else
                     {
-                        retVal.Code = Errors.NoError;
+                        retVal.Code = Errors.None;
                         PropArray = rootElementStr.Split(':');
                         if (PropArray.Length > 1)
                         {
@@ -77,7 +77,7 @@ namespace Valsavio.XML
                     retVal.Code = Errors.MissingRootNode;
                     retVal.Message = "Missing root node";
                 }
-                if (retVal.Code == Errors.NoError) // root node should always be present
+                if (retVal.Code == Errors.None) // root node should always be present
                 {
                     if (!String.IsNullOrEmpty(nameSpaceURI))
                     {
@@ -190,7 +190,7 @@ namespace Valsavio.XML
 
                         }
                     }
-                    retVal.Code = Errors.NoError;
+                    retVal.Code = Errors.None;
                 }
                 else
                 {
@@ -225,7 +225,7 @@ namespace Valsavio.XML
 
         public ErrorMsg Validate()
         {
-            return new ErrorMsg() { Code = Errors.NoError };
+            return new ErrorMsg() { Code = Errors.None };
         }
     }
 }

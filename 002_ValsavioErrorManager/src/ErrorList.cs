@@ -36,8 +36,8 @@ namespace Valsavio.ErrorManager
         }
 
         /// <summary>
-        /// Comma and SemiColon map to no separator, so messages run together. Only trailing
-        /// whitespace is trimmed afterwards for them.
+        /// Comma gives "," and SemiColon ";" between messages. A value outside the enum maps to no
+        /// separator, so messages run together.
         /// </summary>
         public string AsString(ErrorMsgVerboseLevel VerboseLevel, LineBreakType lineBreakType)
         {
@@ -57,13 +57,24 @@ namespace Valsavio.ErrorManager
             {
                 lineBreak = " ";
             }
+            else
+            if (lineBreakType == LineBreakType.Comma)
+            {
+                lineBreak = ",";
+            }
+            else
+            if (lineBreakType == LineBreakType.SemiColon)
+            {
+                lineBreak = ";";
+            }
 
             foreach (ErrorMsg msg in this)
             {
                 result += msg.AsString(VerboseLevel) + lineBreak;
             }
 
-            // None keeps its trailing space. CRLF and HTML drop exactly one trailing separator.
+            // None keeps its trailing space. CRLF, HTML, Comma and SemiColon drop exactly one
+            // trailing separator.
             if (lineBreakType != LineBreakType.None)
             {
                 if (lineBreak.Length > 0 && result.EndsWith(lineBreak))
@@ -123,7 +134,8 @@ namespace Valsavio.ErrorManager
             return sb.ToString();
         }
         /// <summary>
-        /// lineTemplate is written unchanged once per error, and no error fields are filled in.
+        /// lineTemplate is filled once per error with {0} DocPart, {1} DocRef, {2} LineNumber, {3}
+        /// Code and {4} Message.
         /// </summary>
         public string RenderErrorTable(string headerTemplate, string lineTemplate, string trailerTemplate)
         {
@@ -131,7 +143,7 @@ namespace Valsavio.ErrorManager
             sb.AppendLine(string.Format("{0}", headerTemplate));
             for (int i = 0; i < Count; i++)
             {
-                sb.AppendLine(string.Format("{0}", lineTemplate));
+                sb.AppendLine(string.Format(lineTemplate, this[i].DocPart, this[i].DocRef, this[i].LineNumber, this[i].Code, this[i].Message));
             }
             sb.AppendLine(string.Format("{0}", trailerTemplate));
             return sb.ToString();

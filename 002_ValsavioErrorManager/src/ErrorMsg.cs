@@ -319,6 +319,8 @@ namespace Valsavio.ErrorManager
         CardAmountNotEqualToDocumentGross = 53208,
         SettleFailed = 53210,
         InvalidTxRefGUID = 53216,
+        MissingRootNode = 53217,
+        XMLError = 53218,
     }
 
 
@@ -345,7 +347,7 @@ namespace Valsavio.ErrorManager
 
     /// <summary>
     /// None starts at 1, so default(LineBreakType) is 0 and names no member. ErrorList.AsString
-    /// uses no separator for 0, Comma and SemiColon.
+    /// uses no separator for 0.
     /// </summary>
     public enum LineBreakType
     {
