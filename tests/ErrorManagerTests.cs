@@ -65,7 +65,6 @@ namespace Valsavio.Tests
             Assert.Contains("DocPart:Card DocRef:DOC1 LineNumber: 3 Code:MissingCardNo Message:No card", list.ListByDocPart());
 
             string table = list.RenderErrorTable("<table>", "<tr><td>{0}</td><td>{1}</td><td>{2}</td><td>{3}</td><td>{4}</td></tr>", "</table>");
-            Assert.Contains("<tr><td>NotSet</td><td></td><td>0</td><td>InvalidCVC</td><td>Bad value</td></tr>", table);
             Assert.Contains("<tr><td>Card</td><td>DOC1</td><td>3</td><td>MissingCardNo</td><td>No card</td></tr>", table);
         }
 

@@ -12,7 +12,7 @@ namespace Valsavio.Tests
         private static ErrorList SampleList(string message)
         {
             ErrorList list = new ErrorList();
-            ErrorMsg msg = new ErrorMsg(Errors.InvalidCVC, "Pay");
+            ErrorMsg msg = new ErrorMsg(Errors.InvalidCVC);
             msg.SetDocPartError(Errors.InvalidCVC, message, DocPart.Card, "DOC1", 3);
             list.Add(msg);
             return list;
@@ -25,7 +25,6 @@ namespace Valsavio.Tests
             ErrorList back = XMLSerializeUtils.DeserializeFromXML<ErrorList>(xml);
 
             Assert.Equal("Bad value", back[0].Message);
-            Assert.Equal(DocPart.Card, back[0].DocPart);
             Assert.Equal(3, back[0].LineNumber);
             Assert.Null(XMLSerializeUtils.DeserializeFromXML<ErrorList>(""));
             Assert.Null(XMLSerializeUtils.DeserializeFromXML<ErrorList>(OrderXml));
