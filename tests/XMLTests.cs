@@ -59,13 +59,19 @@ namespace Valsavio.Tests
             XMLToDictionary prefixed = new XMLToDictionary();
             Assert.Equal(Errors.None, prefixed.Load("urn:x", "<p:Order xmlns:p=\"urn:x\" id=\"7\"/>", true).Code);
             Assert.Equal("7", prefixed.Dictionary["p:Order.id"]);
+            Assert.Equal(Errors.None, new XMLToDictionary().Load(null, "<p:Order xmlns:p=\"urn:x\"/>", true).Code);
+            Assert.Equal(Errors.None, new XMLToDictionary().Load("urn:x", "<Order xmlns=\"urn:x\"/>", true).Code);
+
+            XMLToDictionary mixed = new XMLToDictionary();
+            Assert.Equal(Errors.None, mixed.Load(null, "<Order><!--c--><Item qty=\"2\"/></Order>", true).Code);
+            Assert.Equal("2", mixed.Dictionary["Order.Item.qty"]);
         }
 
         [Fact]
         public void LoadReportsErrors()
         {
             Assert.Equal(Errors.XMLError, new XMLToDictionary().Load(null, "<Order", true).Code);
-            Assert.Equal(Errors.MissingRootNode, new XMLToDictionary().Load(null, "<p:Order xmlns:p=\"urn:x\"/>", true).Code);
+            Assert.Equal(Errors.MissingRootNode, new XMLToDictionary().Load("urn:y", "<p:Order xmlns:p=\"urn:x\"/>", true).Code);
             Assert.Equal(Errors.XMLError, new XMLToDictionary().Load(null, "<Order><Item/><Item/></Order>", true).Code);
         }
 

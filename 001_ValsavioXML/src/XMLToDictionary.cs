@@ -27,8 +27,9 @@ namespace Valsavio.XML
         }
 
         /// <summary>
-        /// The root's own prefix is bound to nameSpaceURI. Without a URI the prefix is stripped and
-        /// the root is selected by its local name only.
+        /// The root's own prefix, or "ns" for a root in a default namespace, is bound to
+        /// nameSpaceURI. Without a URI the prefix is stripped and the root is selected by its local
+        /// name only.
         /// </summary>
         public ErrorMsg Load(string nameSpaceURI, string xmlData, bool includeRootElement)
         {
@@ -82,6 +83,12 @@ namespace Valsavio.XML
                     if (!String.IsNullOrEmpty(nameSpaceURI))
                     {
                         nsMgr = new XmlNamespaceManager(xmlDoc.NameTable);
+                        if (nameSpacePrefix == "" && xmlDoc.DocumentElement.NamespaceURI != "")
+                        {
+                            // XPath has no default namespace, so a root in one gets a prefix here.
+                            nameSpacePrefix = "ns";
+                            rootElementStr = String.Format("{0}:{1}", nameSpacePrefix, rootElementStr);
+                        }
                         nsMgr.AddNamespace(nameSpacePrefix, nameSpaceURI);
                         // Here rootElementStr keeps its prefix, e.g. "p:Order", so the XPath
                         // resolves it through the binding added above.
@@ -89,7 +96,7 @@ namespace Valsavio.XML
                     }
                     else
                     {
-                        xmlNode = xmlDoc.SelectSingleNode(rootElementStr);
+                        xmlNode = xmlDoc.SelectSingleNode(String.Format("*[local-name()='{0}']", rootElementStr));
                     }                    
                     retVal = ParseXML(xmlNode, includeRootElement);
                 }
@@ -175,9 +182,8 @@ namespace Valsavio.XML
                             Dictionary.Add(String.Format("{0}", xmlNode.ChildNodes[i].Name), xmlNode.ChildNodes[i].InnerText);                        
                         }
 
-                        // Text and comment children have null Attributes, so parsing only finishes
-                        // when every child is an element.
-                        for (int j = 0; j < xmlNode.ChildNodes[i].Attributes.Count; j++)
+                        // Text and comment children have null Attributes and add no attribute keys.
+                        for (int j = 0; xmlNode.ChildNodes[i].Attributes != null && j < xmlNode.ChildNodes[i].Attributes.Count; j++)
                         {
                             if (includeRootElement)
                             {
